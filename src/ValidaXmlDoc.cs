@@ -73,9 +73,6 @@ namespace EMens
       }
       catch
       {
-      }
-      finally
-      {
         MaxEle = 100;
       }
 
@@ -92,7 +89,6 @@ namespace EMens
         schemaCollection.Add ("", xsd_doc);
 
         XmlValidatingReader validator = new XmlValidatingReader (xml_doc);
-        validator.XmlResolver = null;
         validator.ValidationType = ValidationType.Schema;
         validator.Schemas.Add(schemaCollection);
         validator.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler (ValidationCallBack);
