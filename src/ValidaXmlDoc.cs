@@ -76,14 +76,16 @@ namespace EMens
         MaxEle = 100;
       }
 
+      XmlTextReader xml_doc = null;
+      XmlTextReader xsd_doc = null;
       try
       { 
         clsFormProBar f = new clsFormProBar();
         f.progressBar1.Maximum = MaxEle; 
         f.Visible = true;
    
-        XmlTextReader xml_doc = new XmlTextReader(sFileXml);  
-        XmlTextReader xsd_doc = new XmlTextReader(sFileSchema);
+        xml_doc = new XmlTextReader(sFileXml);  
+        xsd_doc = new XmlTextReader(sFileSchema);
         XmlSchemaCollection schemaCollection = new XmlSchemaCollection();
         schemaCollection.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler (ValidationCallBack);
         schemaCollection.Add ("", xsd_doc);
@@ -138,6 +140,9 @@ namespace EMens
       }
       finally
       {
+        // Closing xml_doc also releases the document that the validator reads through it.
+        if (xml_doc != null) xml_doc.Close();
+        if (xsd_doc != null) xsd_doc.Close();
         // swErrori is never null here, because a failed create returns before this block.
         swErrori.Flush();
         swErrori.Close();

@@ -54,6 +54,9 @@ public class ValidaXmlDocTests : IDisposable
   {
     ValidaXmlDoc.Main(new[] { Ex("valid.xml"), Ex("example.xsd"), report });
     Assert.Equal("Documento valido\r\n", File.ReadAllText(report));
+    // The run leaves the document and the schema closed.
+    File.Open(Ex("valid.xml"), FileMode.Open, FileAccess.Read, FileShare.None).Close();
+    File.Open(Ex("example.xsd"), FileMode.Open, FileAccess.Read, FileShare.None).Close();
   }
 
   [Fact]
@@ -97,5 +100,6 @@ public class ValidaXmlDocTests : IDisposable
     RunDismissing(Path.Combine(dir, "missing.xml"), Ex("example.xsd"), report);
     Assert.Contains("Paghe-EMens errore in xsdvalid ", closed);
     Assert.Contains("\n __Err2__", File.ReadAllText(report));
+    File.Open(Ex("example.xsd"), FileMode.Open, FileAccess.Read, FileShare.None).Close();
   }
 }
