@@ -38,7 +38,7 @@ namespace EMens
       {
         string sParam ="";
         for(int i=0; i<args.Length; i++)
-          sParam += Convert.ToString( args[i]);
+          sParam += args[i];
         string sErrore = string.Format("Paramatri passati:\n {0} \nSono errati", sParam);
         MessageBox.Show(sErrore,"Paghe-EMens errore in xsdvalid " )  ;
         return;
