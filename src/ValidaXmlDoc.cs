@@ -109,7 +109,6 @@ namespace EMens
                 for ( int i = 0; i < validator.AttributeCount; i++ )
                 {
                   validator.MoveToAttribute( i );
-                  validator.MoveToAttribute( i );
                   sValAtt =  "";
                   // Attributes filled in from a schema default are written with an empty value.
                   if (!validator.IsDefault)
